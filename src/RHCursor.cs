@@ -84,9 +84,6 @@ public class RHCursor : BodySourceView //Responsible to move cursor
                     CreateSphere(body.TrackingId);
                 }
                 RefreshBodyObject(body);
-                // Counted after the refresh, so RefreshCount is the number of frames since the
-                // last reset or jump.
-                HandData[body.TrackingId].RefreshCount += 1;
             }
         }
 
@@ -99,6 +96,7 @@ public class RHCursor : BodySourceView //Responsible to move cursor
     {
         GameObject sphere = Instantiate(SphereCursor);
         HandData[id].CursorObject = sphere;
+        _Bodies[id] = sphere;
         ModifySphere(sphere);
 
         // Attaches the sphere under the active Body group named "Body:" plus the id.
@@ -160,7 +158,9 @@ public class RHCursor : BodySourceView //Responsible to move cursor
                 }
                 else
                 {
+                    // RefreshCount is the number of samples summed since the last reset or jump.
                     dataTuple.V3Sum += pos;
+                    dataTuple.RefreshCount += 1;
                 }
             }
         }
