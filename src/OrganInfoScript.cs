@@ -1,7 +1,7 @@
 using UnityEngine;
 using Windows.Kinect;
 /// <summary>
-/// Displays organ information when used alongside OrganINfo
+/// Displays organ information when used alongside OrganInfo
 /// </summary>
 public class OrganInfoScript : MonoBehaviour
 {
@@ -44,7 +44,7 @@ public class OrganInfoScript : MonoBehaviour
 
         Transform childTrans = dataTuple.CursorObject.transform.GetChild(0);
         Collider2D currCollider = null;
-        Transform branCH = null;
+        Transform organ = null;
 
         // When nothing is held, this uses the organ under the cursor. When something is held, it
         // uses the grabbed organ.
@@ -53,19 +53,19 @@ public class OrganInfoScript : MonoBehaviour
             if (!dataTuple.StickOrgan)
                 currCollider = childTrans.GetComponent<CollideScript>().OrganCollider;
             else if (dataTuple.organCollided != null)
-                branCH = dataTuple.organCollided.transform;
+                organ = dataTuple.organCollided.transform;
         }
         //when the organ is not sticked
         if (currCollider != null)
         {
-            branCH = currCollider.transform;
+            organ = currCollider.transform;
         }
         GameObject result = null;
         // Only the card matching the organ's TextNumber stays shown. With no organ, all cards are
         // hidden and null is returned.
         for (int i = 0; i < NUMOFOBJ; i++)
         {
-            if (branCH != null && i == branCH.GetComponent<RefToOrganInfo>().TextNumber)
+            if (organ != null && i == organ.GetComponent<RefToOrganInfo>().TextNumber)
             {
                 PoolObject[i].SetActive(true);
                 result = PoolObject[i];
@@ -75,7 +75,7 @@ public class OrganInfoScript : MonoBehaviour
                 PoolObject[i].SetActive(false);
             }
         }
-        return ((result != null) ? result : null);
+        return result;
     }
     //moves text to where appropriate
     public void MoveText(Body body, BodySourceManager bodyManager)
