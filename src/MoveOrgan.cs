@@ -37,7 +37,7 @@ public class MoveOrgan : BodySourceView //Responsible to grab organ
             {
                 // The organ is grabbed on the first held frame. Since currCollider was read before
                 // this assignment, dragging starts on the next frame.
-                dataTuple.organCollided = (csc.OrganCollider);
+                dataTuple.organCollided = csc.OrganCollider;
             }
 
             if (currCollider != null)
@@ -52,7 +52,7 @@ public class MoveOrgan : BodySourceView //Responsible to grab organ
         if (!dataTuple.StickOrgan)
         {
             // Letting go clears the held organ, so the next hold grabs afresh.
-            dataTuple.organCollided = (null);
+            dataTuple.organCollided = null;
         }
     }
 

@@ -152,7 +152,7 @@ public class RHCursor : BodySourceView //Responsible to move cursor
                 // values 10, 12, 14, 16 and 18 give 14.
                 if (dataTuple.RefreshCount >= MAXCOUNT)
                 {
-                    dataTuple.CursorObject.transform.position = (dataTuple.V3Sum / MAXCOUNT);
+                    dataTuple.CursorObject.transform.position = dataTuple.V3Sum / MAXCOUNT;
                     dataTuple.RefreshCount = 0;
                     dataTuple.V3Sum = Vector3.zero;
                 }
@@ -211,13 +211,7 @@ public class RHCursor : BodySourceView //Responsible to move cursor
             return null;
         }
 
-        IDataTuple dataTuple = CursorsGO.GetComponent<RHCursor>().GetDataTuple(trackingID);
-        if (dataTuple == null)
-        {
-            return null;
-        }
-
-        return dataTuple;
+        return CursorsGO.GetComponent<RHCursor>().GetDataTuple(trackingID);
     }
 
     /// <summary>
