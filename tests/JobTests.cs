@@ -42,7 +42,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J1_BodyObjectsAreRefreshedGoWhenTheBodyIsLostAndComeBackWithIt()
+    public void BodyObjectsAreRefreshedGoWhenTheBodyIsLostAndComeBackWithIt()
     {
         Play(Body + LeftDown + OnHeart);
         Play("body 1 High SpineMid 0 0.1 2");
@@ -57,7 +57,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_OrganModelSitsAtSpineMidPlusOffsetsAndHidesWhileItCannotBePlaced()
+    public void OrganModelSitsAtSpineMidPlusOffsetsAndHidesWhileItCannotBePlaced()
     {
         Play("body 1 High SpineMid 0.2 0.1 2");
         Near(new Vector3(108.14f, 54.37f, -150.1f), Find("Full Organ").transform.position);
@@ -68,7 +68,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_RightCursorMovesAThirdOfTheWayAndShrinksAndTheLeftHandAboveTheHeadHolds()
+    public void RightCursorMovesAThirdOfTheWayAndShrinksAndTheLeftHandAboveTheHeadHolds()
     {
         Play(Body + LeftDown + OnHeart);
         Near(new Vector3(0, 30.01f, 44.7f), Find("RCursor").transform.position);
@@ -97,7 +97,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_LeftCursorHasItsOwnSphereAndMakesItsHandSpheresOnce()
+    public void LeftCursorHasItsOwnSphereAndMakesItsHandSpheresOnce()
     {
         Play(Body + LeftDown + OnHeart, 3);
         Assert.Equal("Body:1", Find("LCursor").transform.root.name);
@@ -106,7 +106,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_LabelAtTheSpineBaseNamesTheHoveredOrganOrNone()
+    public void LabelAtTheSpineBaseNamesTheHoveredOrganOrNone()
     {
         Play(Body + LeftDown + OnHeart, 10);
         GameObject label = Find("Label(Clone)");
@@ -118,7 +118,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_InfoCardOfTheHoveredOrganShowsAtTheHeadScaledByDistanceAndHidesOverNothing()
+    public void InfoCardOfTheHoveredOrganShowsAtTheHeadScaledByDistanceAndHidesOverNothing()
     {
         Play(Body + LeftDown + OnHeart, 10);
         Near(new Vector3(0, 270.34f, 149), Find("Heart card(Clone)").transform.position);
@@ -137,7 +137,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_LeftHandAboveTheHeadGrabsTheHoveredOrganAndItFollowsTheCursor()
+    public void LeftHandAboveTheHeadGrabsTheHoveredOrganAndItFollowsTheCursor()
     {
         Transform heart = GrabHeartAndDrag("HandRight 0.2 0.185 2");
         Assert.InRange(heart.position.x, 100, 108.14);
@@ -155,7 +155,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_RightHandAloneAboveTheHeadPutsTheOrgansBack()
+    public void RightHandAloneAboveTheHeadPutsTheOrgansBack()
     {
         Transform heart = GrabHeartAndDrag("HandRight 0.2 0.185 2");
         Play(Body + LeftUp + "HandRight 0 0.7 2");
@@ -166,7 +166,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_HoveredOrganGlowsRedHeldOneYellowAndNoneAfterTheCursorLeaves()
+    public void HoveredOrganGlowsRedHeldOneYellowAndNoneAfterTheCursorLeaves()
     {
         Play(Body + LeftDown + OnHeart, 10);
         Material heart = Find("Heart").GetComponent<Renderer>().material;
@@ -182,7 +182,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_CursorPlaysItsSoundWhenItEntersAnOrgan()
+    public void CursorPlaysItsSoundWhenItEntersAnOrgan()
     {
         Play(Body + LeftDown + Away, 10);
         AudioSource sound = Find("RCursor").transform.GetChild(0).GetComponent<AudioSource>();
@@ -192,7 +192,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_SkeletonHasASphereAJointAndBonesColouredByTrackingState()
+    public void SkeletonHasASphereAJointAndBonesColouredByTrackingState()
     {
         Play(Body + LeftDown + OnHeart + "Neck? 0 0.4 2");
         LineRenderer Bone(string joint) => Find(joint).GetComponent<LineRenderer>();
@@ -204,7 +204,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_DebugSphereSitsTenUnitsAboveSpineMid()
+    public void DebugSphereSitsTenUnitsAboveSpineMid()
     {
         Play("body 1 High SpineMid 0.2 0.1 2");
         Transform sphere = GameObject.FindGameObjectsWithTag("Body")[1].transform.Find("Full Organ");
@@ -212,14 +212,14 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_ColourViewFillsTheOrthographicCamera()
+    public void ColourViewFillsTheOrthographicCamera()
     {
         Play("");
         Near(new Vector3(1920, 1080, 0.1f), Find("ColorView").transform.localScale);
     }
 
     [Fact]
-    public void J14_MainGivesWayToCreditsAfterTwentySecondsAndCreditsToMainAfterTen()
+    public void MainGivesWayToCreditsAfterTwentySecondsAndCreditsToMainAfterTen()
     {
         Play("", 600);
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
@@ -232,7 +232,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_EnterReloadsMainAndEscapeQuits()
+    public void EnterReloadsMainAndEscapeQuits()
     {
         Play(Body + LeftDown + OnHeart + "key Return");
         Assert.Null(Find("RCursor"));
